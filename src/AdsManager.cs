@@ -63,11 +63,12 @@ public class AdsManager : MonoBehaviour
 
     private void Awake()
     {
-        // Only the first instance becomes Instance and survives scene loads.
+        // Only the first instance becomes Instance, survives scene loads and initializes the ads.
         if (Instance == null)
         {
             Instance = this;
             DontDestroyOnLoad(gameObject);
+            Initialize();
         }
         // Unity Ads reports through static events; they are forwarded to the instance delegates
         // that the game subscribes to.

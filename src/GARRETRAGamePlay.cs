@@ -278,11 +278,13 @@ public class GARRETRAGamePlay : MonoBehaviour
         AdsManager.Instance.ShowInterstatial();
     }
     /// <summary>
-    /// Reloads the gameplay scene; the level played is whichever one GameManager_Game.CurrentLevel
-    /// holds.
+    /// Moves GameManager_Game.CurrentLevel to the next level, staying on the last one, and reloads
+    /// the gameplay scene.
     /// </summary>
     public void NextLevel(GameObject ParentPanel)
     {
+        if (CurrentLevel + 1 < Levels.Length)
+            GameManager_Game.Instance.CurrentLevel = CurrentLevel + 1;
         Time.timeScale = 1;
         FindObjectOfType<WaveSpawner>().DestroyAllZombies();
         bl_SceneLoaderUtils.GetLoader.LoadLevel(Scenes.GamePlay.ToString());

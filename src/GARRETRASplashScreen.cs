@@ -20,6 +20,9 @@ public class GARRETRASplashScreen : MonoBehaviour
   // Start is called before the first frame update
   void Start()
   {
+    // Count this launch for the main menu's rate-us popup
+    PlayerPrefs.SetInt("RateUs", PlayerPrefs.GetInt("RateUs") + 1);
+
     // This guard matches the one in the main menu, so the save is loaded once per session by
     // whichever scene runs first.
     if (!GameManager_Game.Instance.IsGameInitialized)
