@@ -201,7 +201,7 @@ namespace UnityEngine
         /// <summary>The awake scripts of the active objects.</summary>
         internal static List<MonoBehaviour> Running()
         {
-            return Objects.Where(go => go.alive && go.activeInHierarchy)
+            return Objects.Where(go => go.activeInHierarchy)
                 .SelectMany(go => go.components.OfType<MonoBehaviour>()).Where(behaviour => behaviour.awake).ToList();
         }
 
