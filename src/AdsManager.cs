@@ -69,27 +69,28 @@ public class AdsManager : MonoBehaviour
             Instance = this;
             DontDestroyOnLoad(gameObject);
             Initialize();
+            // Unity Ads reports through static events; they are forwarded to the delegates of
+            // Instance, which the game subscribes to.
+            UnityAds.OnUnityAdsRewardedVideoCompleted += RewardedVideoCompleted;
+            UnityAds.OnUnityAdsRewardedVideoAvailaible += RewardedVideoAvailablee;
         }
-        // Unity Ads reports through static events; they are forwarded to the instance delegates
-        // that the game subscribes to.
-        UnityAds.OnUnityAdsRewardedVideoCompleted += RewardedVideoCompleted;
-        UnityAds.OnUnityAdsRewardedVideoAvailaible += RewardedVideoAvailablee;
     }
 
     public void Initialize()
     {
         Debug.Log("Initializing Ads");
-        // On this early return no network object is created, and the Load and Show methods below
-        // rely on these objects existing.
+        // The network objects are created even without internet access, as the Load and Show
+        // methods below rely on them when the connection comes back; offline, only LoadAllOnce
+        // is skipped.
+        AdmobInitialize();
+        UnityAdsInitialize();
+        FBAdsInitialize();
+
         if (Application.internetReachability == NetworkReachability.NotReachable)
         {
             Debug.Log("Failed to Initialize Ads Manager because there is not internet access");
             return;
         }
-
-        AdmobInitialize();
-        UnityAdsInitialize();
-        FBAdsInitialize();
 
         // The name string must match LoadAllOnce exactly, or nothing loads; the one-second delay
         // runs after every network object is created above.
@@ -371,7 +372,8 @@ public class AdsManager : MonoBehaviour
             {
                 for (int i = 0; i < NativeAds.Count; i++)
                 {
-                    NativeAds[i].ShowNativeAds();
+                    if (NativeAds[i] != null)
+                        NativeAds[i].ShowNativeAds();
                 }
             }
 
@@ -380,7 +382,8 @@ public class AdsManager : MonoBehaviour
                 for (int i = 0; i < NativeAds.Count; i++)
                 {
                     // With ads removed, the native ad objects are deactivated instead of shown.
-                    NativeAds[i].gameObject.SetActive(false);
+                    if (NativeAds[i] != null)
+                        NativeAds[i].gameObject.SetActive(false);
                 }
             }
         }

@@ -11,6 +11,8 @@ namespace GoogleMobileAds.Common
     public abstract class AdClient
     {
         protected readonly string AdUnitId;
+        /// <summary>Set when the ad is destroyed: it no longer loads, shows or reports.</summary>
+        protected bool Destroyed;
 
         public event EventHandler<EventArgs> OnAdLoaded;
         public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
@@ -22,6 +24,8 @@ namespace GoogleMobileAds.Common
 
         public void LoadAd(AdRequest request)
         {
+            if (Destroyed)
+                return;
             string error = LoadError(AdUnitId);
             if (error == null)
                 OnAdLoaded?.Invoke(this, EventArgs.Empty);
@@ -92,9 +96,16 @@ namespace GoogleMobileAds.Api
 
         public void Show()
         {
+            if (Destroyed)
+                return;
             Debug.Log("AdMob: showing interstitial " + AdUnitId);
             OnAdOpening?.Invoke(this, EventArgs.Empty);
             OnAdClosed?.Invoke(this, EventArgs.Empty);
+        }
+
+        public void Destroy()
+        {
+            Destroyed = true;
         }
     }
 

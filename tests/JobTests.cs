@@ -239,13 +239,17 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void WithNoNetworkNoAdIsInitializedLoadedOrShown()
+    public void WithNoNetworkNoAdIsLoadedOrShownUntilTheNetworkComesBack()
     {
         string output = Start("--offline") + ToMenu() + Do("press ShowInterstatial", "press ShowBanner", "press ShowFacebookNativeAd", "look");
         Assert.Contains("Failed to Initialize Ads Manager because there is not internet access", output);
         Assert.DoesNotContain("loaded", output);
         Assert.DoesNotContain("Showing", output);
         Assert.DoesNotContain("FreeCoins", output);
+        Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+        output = Do("press ShowBanner", "press LoadInterstatial", "press ShowInterstatial");
+        Assert.DoesNotContain("Exception", output);
+        Assert.Contains("Showing Admob Interstatial", output);
     }
 
     [Fact]
@@ -270,9 +274,14 @@ public class JobTests : GameTest
     {
         Start();
         ToMenu();
+        AdsManager.Instance.NativeAds.Add(null);
         Assert.DoesNotContain("  NativeAd\n", Do("look"));
-        Assert.Contains("  NativeAd\n", Do("press LoadNativeAds", "press ShowFacebookNativeAd", "look"));
-        Assert.DoesNotContain("  NativeAd\n", Do("press RemoveAds", "press ShowFacebookNativeAd", "look"));
+        string output = Do("press LoadNativeAds", "press ShowFacebookNativeAd", "look");
+        Assert.Contains("  NativeAd\n", output);
+        Assert.DoesNotContain("Exception", output);
+        output = Do("press RemoveAds", "press ShowFacebookNativeAd", "look");
+        Assert.DoesNotContain("  NativeAd\n", output);
+        Assert.DoesNotContain("Exception", output);
     }
 
     [Fact]

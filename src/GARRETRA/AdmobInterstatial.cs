@@ -23,7 +23,11 @@ namespace GARRETRA
         public void RequestInterstatial()
         {
             // A new ad object is built on every request, and its handlers are attached before
-            // loading.
+            // loading. The one it replaces is destroyed, and no ad is ready until the new one
+            // loads.
+            if (Interstatial != null)
+                Interstatial.Destroy();
+            InterstatialAvailable = false;
             Interstatial = new InterstitialAd(AdmobInterstatialId);
 
             Interstatial.OnAdLoaded += HandleOnAdLoaded;
@@ -74,7 +78,7 @@ namespace GARRETRA
         public void ShowInterstatial()
         {
             Debug.Log("Showing Admob Interstatial from GARRETRA => AdmobInterstatial");
-            // Stays false until a load succeeds, so Show is never reached before the first request
+            // Stays false until a load succeeds, so Show is never reached before the latest request
             // has loaded.
             if (InterstatialAvailable)
             {
