@@ -13,6 +13,7 @@ namespace AudienceNetwork
     {
         protected readonly string PlacementId;
         private GameObject handler;
+        private bool disposed;
 
         public Action AdDidLoad;
         public Action<string> AdDidFailWithError;
@@ -28,9 +29,15 @@ namespace AudienceNetwork
             handler = gameObject;
         }
 
+        /// <summary>Releases the ad: it no longer loads or reports.</summary>
+        public void Dispose()
+        {
+            disposed = true;
+        }
+
         public void LoadAd()
         {
-            if (handler != null && !handler.alive)
+            if (disposed || handler != null && !handler.alive)
                 return;
             string error = AdClient.LoadError(PlacementId);
             if (error == null)

@@ -27,6 +27,9 @@ namespace GARRETRA
 
         public void LoadInterstitial(GameObject Handler)
         {
+            // The ad that this load replaces is disposed, as AdmobInterstatial destroys its own.
+            if (Interstatial != null)
+                Interstatial.Dispose();
             Interstatial = new InterstitialAd(FacebookInterstatialId);
             Interstatial.Register(Handler);
 
