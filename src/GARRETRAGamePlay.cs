@@ -166,11 +166,11 @@ public class GARRETRAGamePlay : MonoBehaviour
         }
         else
         {
-            Debug.LogWarning("No Objective ccccAssigned. Please Check Level Number " + CurrentLevel + " Objective " + CurrentObjective);
+            Debug.LogWarning("No Objective Assigned. Please Check Level Number " + CurrentLevel + " Objective " + CurrentObjective);
         }
         if (Levels[currentLevel].Objectives[currentObjective].Instruction != string.Empty)
         {
-            UIElement.Instruction.text = Levels[currentLevel].Objectives[currentObjective].Instruction.ToString();
+            UIElement.Instruction.text = Levels[currentLevel].Objectives[currentObjective].Instruction;
         }
         else
         {
@@ -188,8 +188,7 @@ public class GARRETRAGamePlay : MonoBehaviour
         
         // The level completes when the objective just finished is the last one; otherwise the next
         // objective is shown.
-        int i = CurrentObjective + 1;
-        if (i >= Levels[CurrentLevel].Objectives.Length)
+        if (CurrentObjective + 1 >= Levels[CurrentLevel].Objectives.Length)
         {
             LevelCompelete();
         }
