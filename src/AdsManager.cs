@@ -59,7 +59,7 @@ public class AdsManager : MonoBehaviour
     private FacebookInterstatial FbInterstatial;
 
     public RewardedVideoAvailable OnRewardedVideoAvailable;
-    public RewardedVideoAvailable OnRewardedVideoCompleted;
+    public RewardedVideoComplete OnRewardedVideoCompleted;
 
     private void Awake()
     {
