@@ -42,10 +42,10 @@ public class RewardedVideo : MonoBehaviour
     /// </summary>
     IEnumerator CoinsAdding(int amount)
     {
-        int cache = 0;
-        while(cache<=amount)
+        int added = 0;
+        while(added<=amount)
         {
-            cache += 30;
+            added += 30;
             GameManager_Game.Instance.Coins+=30;
             yield return new WaitForSeconds(0.0005f);
         }
