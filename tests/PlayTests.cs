@@ -3,8 +3,8 @@ using GARRETRA;
 using UnityEngine;
 using Xunit;
 
-/// <summary>One test for each job of the game, run through the example's scenes and commands.</summary>
-public class JobTests : GameTest
+/// <summary>One test for each thing the game does, played through the example's scenes and commands.</summary>
+public class PlayTests : GameTest
 {
     [Fact]
     public void SplashLoadsTheSaveInitializesAdsAndOpensTheMenu()
