@@ -115,8 +115,12 @@ public class PlayTests : GameTest
         Assert.DoesNotContain("Level2", output);
         Assert.DoesNotContain("Timer", output);
         Assert.Equal(new Vector3(10, 0, 0), Object.FindObjectOfType<FPSPlayer>().transform.position);
+        List<bool> ends = new List<bool>();
+        GARRETRAGamePlay.LevelEndEvent += completed => ends.Add(completed);
         Assert.Contains("Instruction \"Reach the safe house\"", Do("press TaskComplete", "look"));
+        Assert.Empty(ends);
         output = Do("press TaskComplete", "look");
+        Assert.Equal(new[] { true }, ends);
         Assert.Contains("Sound: LevelCompleteSound", output);
         Assert.Contains("LevelComplete", output);
         Assert.Equal(0, Time.timeScale);
@@ -303,16 +307,5 @@ public class PlayTests : GameTest
         GameManager_Game game = new GameManager_Game { HeadShot = 1, Killed = 2, Spawned = 3, Coins = 4, UnlockedLevel = 5 };
         game.Reset();
         Assert.Equal(new[] { 0, 0, 0, 4, 5 }, new[] { game.HeadShot, game.Killed, game.Spawned, game.Coins, game.UnlockedLevel });
-    }
-
-    [Fact]
-    public void LevelEndEventTellsThatTheLevelWasCompleted()
-    {
-        Start();
-        ToLevel(1);
-        List<bool> ends = new List<bool>();
-        GARRETRAGamePlay.LevelEndEvent += completed => ends.Add(completed);
-        Do("press TaskComplete", "press TaskComplete");
-        Assert.Equal(new[] { true }, ends);
     }
 }
